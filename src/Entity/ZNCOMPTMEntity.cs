@@ -1,0 +1,29 @@
+using Dot.StreamObject;
+
+namespace Ixlelin.Entity
+{
+  /// <summary>
+  /// One row of ZNCOMPTM, the companies.
+  /// </summary>
+  public class ZNCOMPTMEntity : EntityObject
+  {
+    public ZNCOMPTMEntity()
+    {
+    }
+
+        private string _COMP_CODE = "";
+    [AttributeMapping(TableName = "ZNCOMPTM", ColumnName = "COMP_CODE")]
+    public string COMP_CODE
+    {
+      get
+      {
+        return _COMP_CODE;
+      }
+      set
+      {
+        _COMP_CODE = value;
+      }
+    }
+    
+  }
+}
