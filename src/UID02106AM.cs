@@ -710,7 +710,9 @@ namespace Ixlelin.UserPanel
             objCondition.Equals("TRANS_CODE", _Entity.TRANS_CODE);
 
             // The update-permission condition restricts the lookup, so a row the user may not
-            // change is reported as not found instead of being overwritten.
+            // change is reported as not found instead of being overwritten. Verify left
+            // TABLE_NAME on its last lookup table, so it is set back to TRANCDM first.
+            _DataPermission.TABLE_NAME = "TRANCDM";
             _DataPermission.UpdateCondition(objCondition);
             EntityObject objEntity = this.Trans.RetrieveEntity(objRetrieveEntity);
             if (objEntity != null)

@@ -74,9 +74,9 @@ namespace Ixlelin.UserPanel
                             _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "TRANS_CODE";
 
                             _UID02106AV.ZZPanels["UID02106A", "lookup"] = _UID02106AV.ZZLookup;
-                            // This saves ZZLookup, not a column name, as the remembered column, so
-                            // ACTIVETAB restores the search text into ZZWebOption.
-                            _UID02106AV.ZZPanels["UID02106A", "column"] = _UID02106AV.ZZLookup;
+                            // The chosen column (empty here) is remembered, as in the other
+                            // branches, so ACTIVETAB restores the same TRANS_CODE search.
+                            _UID02106AV.ZZPanels["UID02106A", "column"] = _UID02106AV.ZZWebOption;
                         }
                     }
         else if (cDefined_Code == "PICKUP")

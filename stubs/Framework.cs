@@ -198,9 +198,14 @@ namespace Ixlelin.Framework
       return request == null ? "" : request.QueryString[name] ?? request.Form[name] ?? "";
     }
 
+    private static string _DbName;
+
+    /// <summary>
+    /// The appSetting DbName, read once.
+    /// </summary>
     public static string DbName()
     {
-      return ConfigurationManager.AppSettings["DbName"] ?? "";
+      return _DbName ?? (_DbName = ConfigurationManager.AppSettings["DbName"] ?? "");
     }
   }
 
@@ -210,7 +215,7 @@ namespace Ixlelin.Framework
 
     public static void Debug(string file, string text)
     {
-      if (IXLELIN_DEBUG_LOG) System.Diagnostics.Trace.WriteLine(file + ": " + text);
+      if (IXLELIN_DEBUG_LOG) Console.Error.WriteLine(file + ": " + text);
     }
 
     public static void Error(string file, object error)

@@ -1,0 +1,6 @@
+#!/usr/bin/env bash
+# Builds everything and runs the tests under Mono with xunit's console runner.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build
+mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll "$@"
