@@ -41,9 +41,14 @@ namespace Ixlelin.UserPanel.Tests
       return page.ToString();
     }
 
+    protected static string Post(string[] pairs, params string[] more)
+    {
+      return Post(pairs.Concat(more).ToArray());
+    }
+
     protected static string Admin(string eventArgs, string eventStatus, params string[] pairs)
     {
-      return Post(new[] { "ZZLiveBlock=LB-ADMIN", "ZZEventArgs=" + eventArgs, "ZZEventStatus=" + eventStatus }.Concat(pairs).ToArray());
+      return Post(new[] { "ZZLiveBlock=LB-ADMIN", "ZZEventArgs=" + eventArgs, "ZZEventStatus=" + eventStatus }, pairs);
     }
 
     /// <summary>
