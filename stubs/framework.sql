@@ -60,12 +60,13 @@ INSERT INTO ZZUSQLCOL VALUES
   ('QID02106A', 3, 'TRANCDM', 'COMP_CODE'), ('QID02106A', 4, 'TRANCDM', 'TRANS_ODTP_CODE'),
   ('QID02106A', 5, 'TRANCDM', 'WH_CODE'), ('QID02106A', 6, 'TRANCDM', 'WH_REFX'),
   ('QID02106A', 7, 'TRANCDM', 'TRANS_TP_CODE'), ('QID02106A', 8, 'TRANCDM', 'SIGN_CODE');
--- BASIC toolbar: a new record (Unproven) can be saved or cancelled; a read one (Verified) browsed,
--- edited (RETRIEVE; in UPDATE status), saved, deleted or replaced by a new one.
+-- BASIC toolbar: a record that was read (Verified) can also be edited (RETRIEVE; in UPDATE
+-- status) or deleted; any other (a new one, or one a job refused) can be browsed or saved.
 INSERT INTO ZZBTN (BTNS_CODE, DATA_STATUS_CODE, ORDINAL, BTN_NAME, EVENT_ARGS, EVENT_STATUS) VALUES
-  ('BASIC', 'Unproven', 1, 'First', 'RETRIEVE;FIRST', 'VIEW'), ('BASIC', 'Unproven', 2, 'Last', 'RETRIEVE;LAST', 'VIEW'),
-  ('BASIC', 'Unproven', 3, 'New', 'DEFAULT', 'ADDNEW'), ('BASIC', 'Unproven', 4, 'Save new', 'ADDNEW', 'VIEW'),
-  ('BASIC', 'Unproven', 5, 'Cancel', 'RETRIEVE;CANCEL', 'VIEW'),
+  ('BASIC', 'Unproven', 1, 'First', 'RETRIEVE;FIRST', 'VIEW'), ('BASIC', 'Unproven', 2, 'Previous', 'RETRIEVE;PREV', 'VIEW'),
+  ('BASIC', 'Unproven', 3, 'Next', 'RETRIEVE;NEXT', 'VIEW'), ('BASIC', 'Unproven', 4, 'Last', 'RETRIEVE;LAST', 'VIEW'),
+  ('BASIC', 'Unproven', 5, 'New', 'DEFAULT', 'ADDNEW'), ('BASIC', 'Unproven', 6, 'Save new', 'ADDNEW', 'VIEW'),
+  ('BASIC', 'Unproven', 7, 'Save', 'UPDATE', 'VIEW'), ('BASIC', 'Unproven', 8, 'Cancel', 'RETRIEVE;CANCEL', 'VIEW'),
   ('BASIC', 'Verified', 1, 'First', 'RETRIEVE;FIRST', 'VIEW'), ('BASIC', 'Verified', 2, 'Previous', 'RETRIEVE;PREV', 'VIEW'),
   ('BASIC', 'Verified', 3, 'Next', 'RETRIEVE;NEXT', 'VIEW'), ('BASIC', 'Verified', 4, 'Last', 'RETRIEVE;LAST', 'VIEW'),
   ('BASIC', 'Verified', 5, 'New', 'DEFAULT', 'ADDNEW'), ('BASIC', 'Verified', 6, 'Edit', 'RETRIEVE;', 'UPDATE'),

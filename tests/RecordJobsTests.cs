@@ -59,7 +59,7 @@ namespace Ixlelin.UserPanel.Tests
     [Fact]
     public void AddNew_inserts_the_row_with_audit_and_security_values()
     {
-      string page = Admin("ADDNEW", "VIEW", Code + "= T09 ", Name + "=Transfer", "Txt_TRANCDM_COMP_CODE=C02",
+      string page = Admin("ADDNEW", "VIEW", Code + "= T09 ", Name + "=Transfer", "Txt_TRANCDM_COMP_CODE=c02",
         "Txt_TRANCDM_TRANS_ODTP_CODE=R02", "Txt_TRANCDM_WH_CODE=W01", "Txt_TRANCDM_WH_REFX=W03", "Txt_TRANCDM_TRANS_TP_CODE=OUT", "Txt_TRANCDM_SIGN_CODE=+");
 
       Assert.Empty(Errors(page));
@@ -83,7 +83,7 @@ namespace Ixlelin.UserPanel.Tests
         "WH_REFX: DataNotFd W98", "TRANS_TP_CODE: DataNotFd XX" }, Errors(page));
       Assert.Equal("ADDNEW", Field(Admin("ADDNEW", "VIEW", "ZZVIEW_STATUS_CODE=ADDNEW", Code + "=T09", Name + "=x", "Txt_TRANCDM_SIGN_CODE=+", "Txt_TRANCDM_COMP_CODE=C99"), "ZZVIEW_STATUS_CODE"));
 
-      Assert.Equal(new[] { "TRANS_CODE: DataExist T02" }, Errors(Admin("ADDNEW", "VIEW", Code + "=T02", Name + "=Again", "Txt_TRANCDM_SIGN_CODE=+")));
+      Assert.Equal(new[] { "TRANS_CODE: DataExist t02" }, Errors(Admin("ADDNEW", "VIEW", Code + "=t02", Name + "=Again", "Txt_TRANCDM_SIGN_CODE=+")));
       Assert.Equal("5", Sql("SELECT COUNT(*) FROM TRANCDM"));
       Assert.Equal("Sales issue", Sql("SELECT TRANS_NAME01 FROM TRANCDM WHERE TRANS_CODE = 'T02'"));
     }
