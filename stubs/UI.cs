@@ -153,7 +153,6 @@ namespace Ixlelin.Framework.UI
   {
     internal readonly List<AComponent> Objects = new List<AComponent>();
     internal readonly List<AComponent> AuthObjects = new List<AComponent>();
-    internal readonly List<VContexts> Depends = new List<VContexts>();
 
     public string UID_CODE { get; set; } = "";
     public string DbName { get; set; } = "";
@@ -168,9 +167,11 @@ namespace Ixlelin.Framework.UI
       AuthObjects.Add(component);
     }
 
+    /// <summary>
+    /// The dependencies between fields are client-side behaviour, which this renderer leaves out.
+    /// </summary>
     public void AddXDepend(List<VContexts> depends)
     {
-      Depends.AddRange(depends);
     }
   }
 

@@ -9,8 +9,6 @@ namespace Ixlelin.UserPanel.Tests
   /// </summary>
   public class BrowserTests : Screen
   {
-    private const string Code = "Txt_TRANCDM_TRANS_CODE";
-
     [Fact]
     public void The_screen_shows_form_toolbar_and_a_grid_page_with_the_current_row()
     {

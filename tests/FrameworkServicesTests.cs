@@ -7,9 +7,6 @@ namespace Ixlelin.UserPanel.Tests
   /// </summary>
   public class FrameworkServicesTests : Screen
   {
-    private const string Code = "Txt_TRANCDM_TRANS_CODE";
-    private const string Name = "Txt_TRANCDM_TRANS_NAME01";
-
     [Fact]
     public void New_fills_the_stored_defaults_keeps_typed_values_and_opens_the_key()
     {

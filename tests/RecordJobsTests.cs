@@ -7,9 +7,6 @@ namespace Ixlelin.UserPanel.Tests
   /// </summary>
   public class RecordJobsTests : Screen
   {
-    private const string Code = "Txt_TRANCDM_TRANS_CODE";
-    private const string Name = "Txt_TRANCDM_TRANS_NAME01";
-
     [Fact]
     public void Browse_moves_through_the_records_in_code_order()
     {

@@ -17,6 +17,8 @@ namespace Ixlelin.UserPanel.Tests
   /// </summary>
   public abstract class Screen
   {
+    protected const string Code = "Txt_TRANCDM_TRANS_CODE";
+    protected const string Name = "Txt_TRANCDM_TRANS_NAME01";
     private static readonly string DbPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ZZGeneral.DbName());
 
     protected Screen()
