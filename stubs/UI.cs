@@ -321,6 +321,12 @@ namespace Ixlelin.Framework.UI
       query.AttributeMappings.ForEach(Rows.XDeclare);
       ZZCOLUMN column = new ZZCOLUMN();
       column.Trans = Trans;
+      // Which query columns are keys is read once, not for every row.
+      List<bool> keys = query.AttributeMappings.ConvertAll(m =>
+      {
+        column.getDefault(m.TableName, m.ColumnName);
+        return column.PK_COLUMN_BIT;
+      });
       for (; !rows.EOF; rows.MoveNext())
       {
         Rows.AddNew();
@@ -329,8 +335,7 @@ namespace Ixlelin.Framework.UI
         {
           AttributeMapping mapping = query.AttributeMappings[i];
           Rows[mapping.Name] = rows[i];
-          column.getDefault(mapping.TableName, mapping.ColumnName);
-          if (column.PK_COLUMN_BIT) pk.Add(ZZGeneral.Base64Encoder(mapping.ColumnName + "=" + rows[i]));
+          if (keys[i]) pk.Add(ZZGeneral.Base64Encoder(mapping.ColumnName + "=" + rows[i]));
         }
         Rows.PK_DATA = string.Join("|", pk);
         Rows.Update();
