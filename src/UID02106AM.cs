@@ -339,9 +339,8 @@ namespace Ixlelin.UserPanel
 
             QueryRows objQueryRows = new QueryRows(this.Trans);
             objQueryRows.CommandText = objZZQLite.SQLStatement;
-            // This caps the rows read here at 10 regardless of the Restrict value set on the
-            // statement above.
-            objQueryRows.Top = 10;
+            // Reads as many rows as the statement above is restricted to.
+            objQueryRows.Top = sqlstatement.Restrict;
             objQueryRows.Open();
 
             Wxf wxf = new Wxf();

@@ -280,8 +280,9 @@ namespace Ixlelin.UserPanel
         }
         catch (Exception ex)
         {
-            // Other exceptions are logged but not added to the view, and any rollback failure is
-            // ignored.
+            // Other exceptions are logged and added to the view as well, and any rollback failure
+            // is ignored.
+            _UID02106AV.Exceptions.Add(new LogisticException("UID02106A", "Exception", ex.Message));
             ZZTrace.Error(ZFILE_NAME, ex);
             try
             {

@@ -68,6 +68,7 @@ namespace Ixlelin.UserPanel.Tests
     [Fact]
     public void Search_returns_the_matching_rows_with_their_keys()
     {
+      Sql("WITH RECURSIVE n(i) AS (SELECT 10 UNION ALL SELECT i + 1 FROM n WHERE i < 20) INSERT INTO TRANCDM (TRANS_CODE) SELECT 'T' || i FROM n");
       StreamContext trans = new StreamContext(ZZGeneral.DbName());
       UID02106AM logic = new UID02106AM();
       logic.Trans = trans;
@@ -83,6 +84,11 @@ namespace Ixlelin.UserPanel.Tests
       Assert.Equal(new[] { "T02", "T05" }, rows.Rows.ConvertAll(r => r["TRANS_CODE"]));
       Assert.Equal(ZZGeneral.Base64Encoder("TRANS_CODE=T05"), rows.Rows[1]["PK_DATA"]);
       Assert.Equal("Restricted write-off", rows.Rows[1]["TRANS_NAME01"]);
+
+      // A page of 15 reads 16 rows, the one past the page telling that more exist.
+      XEventArgs all = new XEventArgs();
+      all.Top = 15;
+      Assert.Equal(16, logic.Search(all, new UID02106AE()).Wxf.Rows.Count);
 
       logic.ZZLOGON_ID = "NOBODY";
       Assert.Equal("NotAccessRight", logic.Search(args, new UID02106AE()).Exceptions[0].Logistic);

@@ -83,6 +83,11 @@ namespace Ixlelin.UserPanel.Tests
       Assert.Equal(new[] { "TRANS_CODE: DataExist t02" }, Errors(Admin("ADDNEW", "VIEW", Code + "=t02", Name + "=Again", "Txt_TRANCDM_SIGN_CODE=+")));
       Assert.Equal("5", Sql("SELECT COUNT(*) FROM TRANCDM"));
       Assert.Equal("Sales issue", Sql("SELECT TRANS_NAME01 FROM TRANCDM WHERE TRANS_CODE = 'T02'"));
+
+      // A database failure is shown, not passed over as a saved record.
+      Sql("CREATE TRIGGER Refuse BEFORE INSERT ON TRANCDM BEGIN SELECT RAISE(ABORT, 'database is full'); END");
+      Assert.Contains(Errors(Admin("ADDNEW", "VIEW", Code + "=T09", Name + "=Transfer", "Txt_TRANCDM_SIGN_CODE=+")), e => e.Contains("database is full"));
+      Assert.Equal("5", Sql("SELECT COUNT(*) FROM TRANCDM"));
     }
 
     [Fact]
