@@ -417,15 +417,15 @@ namespace Ixlelin.UserPanel
             // The paging direction follows the ZZOrderByAsc setting; FIRST/LAST and NEXT/PREV
             // invert their comparisons and sort order when it is false, so both branches must be
             // kept consistent.
-            bool booOderbyAsc = _Setting.getBoolean("ZZOrderByAsc", "YES");
+            bool booOrderByAsc = _Setting.getBoolean("ZZOrderByAsc", "YES");
             switch (objEventArgs.UDEF_CODE)
             {
                 case "FIRST":
-                    objRetrieveEntity.OrderBy("TRANS_CODE", booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", booOrderByAsc);
                     break;
 
                 case "LAST":
-                    objRetrieveEntity.OrderBy("TRANS_CODE", !booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", !booOrderByAsc);
                     break;
 
                 case "NEXT":
@@ -433,7 +433,7 @@ namespace Ixlelin.UserPanel
                     // page forward from.
                     if (_Entity.P_DATA == "")
                     {
-                        if (booOderbyAsc == true)
+                        if (booOrderByAsc == true)
                         {
                             objCondition.GreaterThan("TRANS_CODE", _Entity.TRANS_CODE);
                         }
@@ -444,7 +444,7 @@ namespace Ixlelin.UserPanel
                     }
                     else
                     {
-                        if (booOderbyAsc == true)
+                        if (booOrderByAsc == true)
                         {
                             objCondition.GreaterThan("TRANS_CODE", _Entity.P_DATA);
                         }
@@ -453,11 +453,11 @@ namespace Ixlelin.UserPanel
                             objCondition.LessThan("TRANS_CODE", _Entity.P_DATA);
                         }
                     }
-                    objRetrieveEntity.OrderBy("TRANS_CODE", booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", booOrderByAsc);
                     break;
 
                 case "PREV":
-                    if (booOderbyAsc == true)
+                    if (booOrderByAsc == true)
                     {
                         objCondition.LessThan("TRANS_CODE", _Entity.TRANS_CODE);
                     }
@@ -468,11 +468,11 @@ namespace Ixlelin.UserPanel
                     // Paging backwards sorts in the reverse direction so the first row returned is
                     // the nearest smaller code (or nearest larger when the setting is descending),
                     // not the first code of the whole table.
-                    objRetrieveEntity.OrderBy("TRANS_CODE", !booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", !booOrderByAsc);
                     break;
 
                 case "CANCEL":
-                    objRetrieveEntity.OrderBy("TRANS_CODE", booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", booOrderByAsc);
                     break;
 
                 case "LOOKUP":
@@ -480,31 +480,31 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"]);
 
                     // 動態輸入查詢欄位
-                    string strlntMethodCode = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
-                    string strlntMethod = objEventArgs.Data["LOOKUP_DATA"];
+                    string strLookupColumnName = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
+                    string strLookupData = objEventArgs.Data["LOOKUP_DATA"];
 
                     // Appending ";" before splitting means the last element is always empty, so a
                     // single column name "A" yields {"A", ""} and Expression is also called with
                     // an empty column name.
-                    strlntMethodCode = strlntMethodCode + ";";
-                    string[] strlntMethodCodeCollection = strlntMethodCode.Split(';');
-                    for (int i = 0; i < strlntMethodCodeCollection.Length; i++)
+                    strLookupColumnName = strLookupColumnName + ";";
+                    string[] strLookupColumnNameCollection = strLookupColumnName.Split(';');
+                    for (int i = 0; i < strLookupColumnNameCollection.Length; i++)
                     {
-                        string _column = strlntMethodCodeCollection[i];
+                        string _column = strLookupColumnNameCollection[i];
                         // With more than one entry in the event data, each lookup column gets its
                         // own nested condition; otherwise the expressions are added straight to
                         // the root condition.
                         if (objEventArgs.Data.Count > 1)
                         {
                             Condition _objCondition = objCondition.NewCondition();
-                            _objCondition.Expression(_column, strlntMethod);
+                            _objCondition.Expression(_column, strLookupData);
                         }
                         else
                         {
-                            objCondition.Expression(_column, strlntMethod);
+                            objCondition.Expression(_column, strLookupData);
                         }
                     }
-                    objRetrieveEntity.OrderBy("TRANS_CODE", booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", booOrderByAsc);
                     break;
 
                 case "ACTIVETAB":
@@ -513,7 +513,7 @@ namespace Ixlelin.UserPanel
                     {
                         objCondition.Equals("TRANS_CODE", _Entity.TRANS_CODE);
                     }
-                    objRetrieveEntity.OrderBy("TRANS_CODE", booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", booOrderByAsc);
                     break;
 
                 default:
@@ -521,7 +521,7 @@ namespace Ixlelin.UserPanel
                     {
                         objCondition.Equals("TRANS_CODE", _Entity.TRANS_CODE);
                     }
-                    objRetrieveEntity.OrderBy("TRANS_CODE", booOderbyAsc);
+                    objRetrieveEntity.OrderBy("TRANS_CODE", booOrderByAsc);
                     break;
             }
 
@@ -814,10 +814,10 @@ namespace Ixlelin.UserPanel
         /// <summary>
         /// 自訂方法
         /// </summary>
-        /// <param name="cMethod"></param>
+        /// <param name="objEventArgs"></param>
         /// <param name="_Entity"></param>
         /// <returns></returns>
-        public UID02106AE UserDefine(XEventArgs cMethod, UID02106AE _Entity)
+        public UID02106AE UserDefine(XEventArgs objEventArgs, UID02106AE _Entity)
         {
             return _Entity;
         }

@@ -48,7 +48,7 @@ namespace Ixlelin.UserPanel
     private WebCaption objTRANCDM_USTAGE_CODE = new WebCaption();
     private WebHideBox objDATA_VFS_UXDIR_CODE = new WebHideBox();
     private WebCaption objTRANCDM_XUID_CODE = new WebCaption();
-    private List<AComponent> _ZZCDFElect = new List<AComponent>();
+    private List<AComponent> _ZZCDFControls = new List<AComponent>();
     public List<LogisticException> Exceptions=new List<LogisticException>();
     private String _ATVT_CODE="";
     private String UID_CODE="UID02106A";
@@ -551,8 +551,8 @@ namespace Ixlelin.UserPanel
         oCont.NEW_LINE = true;
         oCont.NEW_CELL = true;
         oCont.LINE_REVEAL = false;
-        // The controls are also kept in _ZZCDFElect for the convert engine, apart from the form.
-        _ZZCDFElect.Add(oCont); // Colloct the control for convert engine
+        // The controls are also kept in _ZZCDFControls for the convert engine, apart from the form.
+        _ZZCDFControls.Add(oCont); // Collect the control for convert engine
         oXForm.AddObject(oCont);
       }
       // The security codes, rights, stage and audit add/change captions are attached only when the
