@@ -23,7 +23,7 @@ namespace Ixlelin.UserPanel
         private const string IXLELIN_EDITION = "MIN";
 
         private CriteriaRetrieve objRetrieveEntity;
-        private System.Collections.Generic.List<EntityObject> objEntityContainer;
+        private List<EntityObject> objEntityContainer;
         private Condition objCondition;
 
         /// <summary>
@@ -409,7 +409,6 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            List<UID02106AE> _Entitys = new List<UID02106AE>();
             CriteriaRetrieve objRetrieveEntity = new CriteriaRetrieve(typeof(TRANCDMEntity));
             objRetrieveEntity.Top = objEventArgs.Top;
 
@@ -570,7 +569,7 @@ namespace Ixlelin.UserPanel
             }
             else
             {
-                TRANCDMEntity oEntity = (TRANCDMEntity)objEntityContainer[0];
+                TRANCDMEntity oEntity = objEntityContainer[0];
 
                 ZZTrace.IXLELIN_DEBUG_LOG = true;
                 _Entity.TRANS_CODE = oEntity.TRANS_CODE;
@@ -621,8 +620,6 @@ namespace Ixlelin.UserPanel
             }
 
             TRANCDMEntity oEntity = new TRANCDMEntity();
-            ZZHDKeyLib oZZHDKeyLib = new ZZHDKeyLib();
-            oZZHDKeyLib.Trans = this.Trans;
             oEntity.TRANS_CODE = _Entity.TRANS_CODE;
             // Looks up an existing row by primary key before inserting; a Verified result means
             // the code is already taken.

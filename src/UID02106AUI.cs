@@ -308,7 +308,6 @@ namespace Ixlelin.UserPanel
         // status and logon ID below are all read from it.
         _UID02106AV.OnInit(objHttpContext);
         this.DbName = _UID02106AV.DbName;
-        this.DbName = _UID02106AV.DbName;
         this.ZZEventArgs = _UID02106AV.ZZEventArgs;
         this.ZZVIEW_STATUS_CODE = _UID02106AV.ZZVIEW_STATUS_CODE;
         _UID02106AM.ZZLOGON_ID = _UID02106AV.ZZLOGON_ID;

@@ -509,19 +509,19 @@ namespace Ixlelin.UserPanel
       {
         if (objZZCDFS.getValue("CDF_TP_CODE") == "D")
         {
-          oCont = (WebDateBox)new WebDateBox();
+          oCont = new WebDateBox();
         }
         else if (objZZCDFS.getValue("CDF_TP_CODE") == "L")
         {
-          oCont = (WebCheckBox)new WebCheckBox();
+          oCont = new WebCheckBox();
         }
         else if (objZZCDFS.getValue("CDF_TP_CODE") == "N")
         {
-          oCont = (WebFloatBox)new WebFloatBox();
+          oCont = new WebFloatBox();
         }
         else
         {
-          oCont = (WebTextBox)new WebTextBox();
+          oCont = new WebTextBox();
         }
         // Control names are "Txt_CDF_" plus CDF_CODE. Two definitions with the same CDF_CODE would
         // produce clashing control names.

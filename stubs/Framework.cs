@@ -387,10 +387,6 @@ namespace Ixlelin.Framework
     }
   }
 
-  public class ZZHDKeyLib : BLogic
-  {
-  }
-
   /// <summary>
   /// Whether a column is part of its table's primary key, from the schema.
   /// </summary>
